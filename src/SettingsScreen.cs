@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the GameScreen behaviour unchanged.
+/// </summary>
+public class SettingsScreen : GameScreen {
+}
