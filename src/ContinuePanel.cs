@@ -1,6 +1,6 @@
 /*
  * Shows the current score on the continue panel and turns the end-game button into a GAME_ENDED
- * event.
+ * event and the reward screen.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,6 +30,7 @@ public class ContinuePanel : MonoBehaviour
 	private void HandleEndGame()
 	{
 		EventManager.DispatchEvent(EVENT.GAME_ENDED);
+		ScreenManager.SetScreen("Reward Screen");
 	}
 	
 	private void HandleScreenPresented()

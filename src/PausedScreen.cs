@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class PausedScreen : GameScreen {
 
@@ -22,5 +23,23 @@ public class PausedScreen : GameScreen {
 		base.DismissScreen();
 		StopCoroutine("FadeInBackground");
 		StartCoroutine("FadeOutBackground");
+	}
+
+	private IEnumerator FadeInBackground()
+	{
+		while(_backgroundLerp < 1f)
+		{
+			_backgroundLerp = Mathf.Clamp(_backgroundLerp + Time.deltaTime, 0f, 1f);
+			yield return null;
+		}
+	}
+
+	private IEnumerator FadeOutBackground()
+	{
+		while(_backgroundLerp > 0f)
+		{
+			_backgroundLerp = Mathf.Clamp(_backgroundLerp - Time.deltaTime, 0f, 1f);
+			yield return null;
+		}
 	}
 }

@@ -7,8 +7,8 @@ public class RewardScreen : MonoBehaviour
 	
 	private void Start()
     {
-        // Any screen presentation cancels the pending move, so it cannot fire after another screen
-        // is up.
+        // A screen presented in its place cancels the pending move, so it cannot fire after another
+        // screen is up; its own presentation does not.
         EventManager.AddListener("Present Screen", HandleScreenDismissed);
     }
 	
@@ -41,7 +41,8 @@ public class RewardScreen : MonoBehaviour
 	}
 	
 	private void HandleScreenDismissed(){
-		CancelInvoke("NextScreen");
+		if(!gameObject.activeInHierarchy)
+			CancelInvoke("NextScreen");
 	}
 
 	private void NextScreen(){

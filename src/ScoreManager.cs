@@ -428,7 +428,7 @@ public class ScoreManager : MonoBehaviour
 			obstaclesCleared = new Dictionary<string, int>();
 			lootCollected = new Dictionary<string, int>();
 		}
-		else if(info.message.Contains("PostGameScreen"))
+		else if(info.message.Contains("Reward Screen"))
 		{
 			// Order matters: the run score becomes currency and the XP is saved before the wager
 			// is settled, so a wager loss is taken from the new total.

@@ -48,7 +48,7 @@ public class SewerLaser : MonoBehaviour {
 		childAnimation["active"].enabled = false;
 	}
 	
-	private void OnDisble(){
+	private void OnDisable(){
 		StopAllCoroutines();
 		childAnimation.Stop();
 		childAnimation["active"].enabled = false;

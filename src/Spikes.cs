@@ -40,7 +40,7 @@ public class Spikes : MonoBehaviour
 		childAnimation["active"].enabled = false;
 	}
 	
-	private void OnDisble(){
+	private void OnDisable(){
 		StopCoroutine("RailBurstCycle");
 		childAnimation.Stop();
 		childAnimation["active"].enabled = false;

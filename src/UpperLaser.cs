@@ -51,7 +51,7 @@ public class UpperLaser : MonoBehaviour {
 		childAnimation["active"].enabled = false;
 	}
 	
-	private void OnDisble(){
+	private void OnDisable(){
 		StopAllCoroutines();
 		childAnimation.Stop();
 		childAnimation["active"].enabled = false;

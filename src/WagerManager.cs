@@ -93,13 +93,13 @@ public class WagerManager : MonoBehaviour
     {
         // The title screen always swaps in a new challenge, and only the in-game screen activates
         // the current one.
-        if (info.message == "TitleScreen")
+        if (info.message == "Title Screen")
         {
             SetNewWager();
         }
         else if (currentWager != null)
         {
-            if (info.message == "InGameScreen")
+            if (info.message == "Game Screen")
             {
                 currentWager.IsActive = true;
             }

@@ -1,0 +1,9 @@
+using Xunit;
+
+public class GameTests
+{
+	[Fact]
+	public void Placeholder()
+	{
+	}
+}
