@@ -1,9 +1,0 @@
-using Xunit;
-
-public class GameTests
-{
-	[Fact]
-	public void Placeholder()
-	{
-	}
-}
