@@ -273,18 +273,23 @@ public class JobTests
 	}
 
 	[Fact]
-	public void AWagerCompletesDuringARunAndIsSettledAtTheReward()
+	public void AWagerSetAtTheTitleCompletesInARunAndIsWonAtTheReward()
 	{
 		using (Session game = new Session(a_events: "Current Wager Complete;Score Changed"))
 		{
 			string run = game.PlayUntilKilled();
+			for (int life = 0; life < 8 && !run.Contains("event Current Wager Complete"); life++)
+			{
+				game.Until("Continue Button");
+				game.Do("click Video Continue Button");
+				run += game.Do("press Touch Area") + game.Until("Screen: Kill Screen");
+			}
+			Assert.Contains("event Current Wager Complete", run);
+			Assert.Contains("ParticleSystem Confetti: emit 1", run);
 			int score = run.Split('\n').Where(l => l.StartsWith("event Score Changed: ")).Select(l => int.Parse(l.Substring(21))).Last();
-			bool won = run.Contains("event Current Wager Complete");
-			Assert.Equal(won, run.Contains("ParticleSystem Confetti: emit 1"));
 			game.Until("Continue Button");
 			game.Do("click End Game Button");
-			int currency = (int)Session.SaveData(game.SaveFolder)["currency"];
-			Assert.True(won ? currency > 500 + score : currency < 500 + score, run + currency);
+			Assert.True((int)Session.SaveData(game.SaveFolder)["currency"] > 500 + score);
 		}
 	}
 

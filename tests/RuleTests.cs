@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The rules the jobs rest on, in this process: each test sets the saved values it reads, so what
+/// another left in the static state does not change its result.
+/// </summary>
+public class RuleTests
+{
+	static readonly ScoreManager s_score;
+	static readonly HatManager s_hats;
+
+	static RuleTests()
+	{
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Session.NewSaveFolder());
+		Environment.SetEnvironmentVariable("http_proxy", Session.NoProxy);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", Session.NoProxy);
+		new GameObject("OnlineHatData").AddComponent<OnlineHatData>();
+		s_score = new GameObject("ScoreManager").AddComponent<ScoreManager>();
+		s_hats = new GameObject("HatManager").AddComponent<HatManager>();
+		new GameObject("Inventory").AddComponent<Inventory>();
+	}
+
+	static void SetLevel(int a_level)
+	{
+		Data.AddSaveData("TotalXP", a_level * 500);
+		EventManager.DispatchEvent("Game Started");
+	}
+
+	static int Completions(Action a_action)
+	{
+		int count = 0;
+		CoreEvent counter = () => count++;
+		EventManager.AddListener("Current Wager Complete", counter);
+		a_action();
+		EventManager.RemoveListener("Current Wager Complete", counter);
+		return count;
+	}
+
+	static void Collect(string a_loot, int a_times)
+	{
+		for (int i = 0; i < a_times; i++)
+			EventManager.DispatchEvent("Loot Collision With Player", new GameEventInfo(a_loot + "(Clone)"));
+	}
+
+	[Fact]
+	public void CollectionWagersTargetTheLevelCountOnlyWhileActiveAndCompleteOnce()
+	{
+		SetLevel(2);
+		var cases = new (IWager wager, string loot, int target, string plural, string singular, string done)[]
+		{
+			(new GemCollectionWager(), "Gem", 11, "11 gems to go!", "1 gem to go!", "Gem collection challenege complete!"),
+			(new EggCollectionWager(), "Egg", 2, "2 eggs to go!", "1 egg to go!", "Egg collection challenge complete!"),
+			(new PiggyCollectionWager(), "Piggy", 3, "3 piggys to go!", "1 piggy to go!", "Piggy collection challenge complete!"),
+			(new MoneyCollectionWager(), "Cash", 4, "4 bundles to go!", "1 bundle to go!", "Money collection challenge complete!"),
+		};
+		foreach (var c in cases)
+		{
+			Assert.Equal(c.target * 10, c.wager.BaseWagerAmount);
+			Assert.Equal(0, Completions(() => Collect(c.loot, c.target)));
+			c.wager.IsActive = true;
+			Assert.Equal(c.plural, c.wager.StatusString);
+			Collect(c.loot, c.target - 1);
+			Assert.Equal(c.singular, c.wager.StatusString);
+			Assert.Equal(1, Completions(() => Collect(c.loot, 2)));
+			Assert.True(c.wager.IsComplete);
+			Assert.False(c.wager.IsActive);
+			Assert.Equal(c.done, c.wager.StatusString);
+		}
+	}
+
+	[Fact]
+	public void DistanceAndLootWagersCompleteAtTheirTargets()
+	{
+		SetLevel(2);
+		IWager distance = new DistanceWager();
+		int metres = int.Parse(distance.Title.Split(' ')[0]);
+		Assert.InRange(metres, 60, 100);
+		distance.IsActive = true;
+		EventManager.DispatchEvent("Player Distance Changed", new GameEventInfo((metres - 2).ToString()));
+		Assert.Equal("2 m's to go", distance.StatusString);
+		EventManager.DispatchEvent("Player Distance Changed", new GameEventInfo((metres - 1).ToString()));
+		Assert.Equal("1 m to go", distance.StatusString);
+		Assert.Equal(1, Completions(() => EventManager.DispatchEvent("Player Distance Changed", new GameEventInfo(metres.ToString()))));
+		Assert.Equal("Distance challenge complete!", distance.StatusString);
+
+		OnlineLootData.egg_value = 150;
+		IWager loot = new LootCollectionWager();
+		int target = int.Parse(loot.Title.Split(' ')[3]);
+		Assert.InRange(target, 101, 199);
+		loot.IsActive = true;
+		Assert.Equal(target + " loot to go!", loot.StatusString);
+		Assert.Equal(1, Completions(() => Collect("Egg", 2)));
+		Assert.True(loot.IsComplete);
+	}
+
+	[Fact]
+	public void ScoreCountsEachLootByValueTimesTheHatMultiplierAndCurrencyStopsAtZero()
+	{
+		OnlineLootData.gem_value = 5;
+		OnlineLootData.money_value = 10;
+		OnlineLootData.piggy_value = 50;
+		OnlineLootData.egg_value = 150;
+		var hats = new (string id, int multiplier)[] { ("normal", 1), ("tophat", 2), ("irish", 5), ("irish_tophat", 2) };
+		foreach (var hat in hats)
+		{
+			WearHat(hat.id);
+			EventManager.DispatchEvent("Game Started");
+			Collect("Gem", 1);
+			Collect("Cash", 1);
+			Collect("Piggy", 1);
+			Collect("Egg", 1);
+			Assert.Equal(215 * hat.multiplier, s_score.CurrentScore);
+		}
+
+		Data.AddSaveData("TotalXP", 1250);
+		Assert.Equal(2, s_score.Level);
+		Assert.Equal(0.5f, s_score.PercentageEarntThisLevel);
+
+		s_score.AddMoreLoot(-1000000000);
+		Assert.Equal(0, s_score.TotalLoot);
+	}
+
+	static void WearHat(string a_id)
+	{
+		typeof(HatManager).GetField("currentHat", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.SetValue(s_hats, new HatItemData(a_id, a_id, 0, string.Empty, "NONE", 0));
+		EventManager.DispatchEvent("HatChanged_HatManager");
+	}
+
+	[Fact]
+	public void TheRewardAddsTheRunAndTheStakeWonOrLostUnlessAFedoraProtectsIt()
+	{
+		SetLevel(1);
+		WagerManager wagers = WagerManager.Instance ?? new GameObject("WagerManager").AddComponent<WagerManager>();
+		var cases = new (string hat, bool win, int change)[] { ("normal", false, -100), ("fedora", false, 0), ("normal", true, 100) };
+		foreach (var c in cases)
+		{
+			WearHat(c.hat);
+			EventManager.DispatchEvent("Present Screen", new GameEventInfo("Title Screen"));
+			Data.AddSaveData("currency", 1000);
+			wagers.WagerAmount = 100;
+			EventManager.DispatchEvent("Game Started");
+			EventManager.DispatchEvent("Present Screen", new GameEventInfo("Game Screen"));
+			Collect("Gem", 1);
+			if (c.win)
+			{
+				foreach (string loot in new[] { "Gem", "Cash", "Piggy", "Egg" })
+					Collect(loot, 10);
+				EventManager.DispatchEvent("Player Distance Changed", new GameEventInfo("1000"));
+				Assert.True(wagers.CurrentWager.IsComplete);
+			}
+			int score = s_score.CurrentScore;
+			EventManager.DispatchEvent("Present Screen", new GameEventInfo("Reward Screen"));
+			Assert.Equal(1000 + score + c.change, s_score.TotalLoot);
+		}
+	}
+
+	[Fact]
+	public void CoinsNeverGoBelowZeroAndTheDeltaTextIsSigned()
+	{
+		GameObject label = new GameObject("Coins Change");
+		Text text = label.AddComponent<Text>();
+		CoinText coinText = label.AddComponent<CoinText>();
+		typeof(CoinText).GetField("m_isDeltaText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(coinText, true);
+
+		List<string> deltas = new List<string>();
+		GameEvent listener = info => deltas.Add(info.message);
+		EventManager.AddListener("Inventory Updated", listener);
+		Inventory.UpdateCoins(-Inventory.Coins.Value + 30);
+		Assert.Equal("+30", text.text);
+		Inventory.UpdateCoins(-50);
+		EventManager.RemoveListener("Inventory Updated", listener);
+		Assert.Equal(0, Inventory.Coins);
+		Assert.Equal("-50", deltas[deltas.Count - 1]);
+		Assert.Equal("-50", text.text);
+		EventManager.DispatchEvent("Inventory Updated", new GameEventInfo("0"));
+		Assert.Equal(string.Empty, text.text);
+
+		Text total = new GameObject("Coins").AddComponent<Text>();
+		total.gameObject.AddComponent<CoinText>();
+		Inventory.UpdateCoins(1234);
+		EventManager.DispatchEvent("Inventory Updated");
+		Assert.Equal("1,234", total.text);
+	}
+
+	[Fact]
+	public void HatCostIsZeroWhenFreeOrBoughtHalvedOnceAndHalvedAgainInABonusRound()
+	{
+		string[] flags = { "freeHats", "halfPriceHats", "BonusRound", "SSBJ01IAP13_purchased" };
+		Func<HatItemData> fedora = () => new HatItemData("fedora", "the dons fedora", 5000, string.Empty, "SSBJ01IAP13", 5);
+		foreach (string flag in flags)
+			Data.AddSaveData(flag, false);
+		Assert.Equal(5000, fedora().Cost);
+
+		Data.AddSaveData("halfPriceHats", true);
+		HatItemData half = fedora();
+		half.UpdateCostForDiscount();
+		Assert.Equal(2500, half.Cost);
+		Data.AddSaveData("BonusRound", true);
+		Assert.Equal(1250, half.Cost);
+
+		foreach (string free in new[] { "freeHats", "SSBJ01IAP13_purchased" })
+		{
+			Data.AddSaveData(free, true);
+			Assert.Equal(0, fedora().Cost);
+			Data.AddSaveData(free, false);
+		}
+		foreach (string flag in flags)
+			Data.AddSaveData(flag, false);
+	}
+
+	[Fact]
+	public void LootPacksAreValuedByTheFirstCodeTheyContain()
+	{
+		OnlineLootData.lootPackOneValue = 1;
+		OnlineLootData.lootPackTwoValue = 2;
+		OnlineLootData.lootPackThreeValue = 3;
+		Assert.Equal(1, OnlineLootData.GetValueForPack("SSBJ01IAP0807"));
+		Assert.Equal(2, OnlineLootData.GetValueForPack("SSBJ01IAP0908"));
+		Assert.Equal(3, OnlineLootData.GetValueForPack("SSBJ01IAP09"));
+		Assert.Equal(0, OnlineLootData.GetValueForPack("SSBJ01IAP10"));
+	}
+
+	[Fact]
+	public void EventsPassNullWithoutInfoAndChangesDuringADispatchCountFromTheNext()
+	{
+		List<string> calls = new List<string>();
+		GameEvent second = null;
+		CoreEvent first = null;
+		first = () =>
+		{
+			calls.Add("first");
+			EventManager.RemoveListener("Rule Event", second);
+			EventManager.AddListener("Rule Event", (GameEvent)(info => calls.Add("added")));
+		};
+		second = info => calls.Add(info == null ? "null" : info.message);
+		EventManager.AddListener("Rule Event", first);
+		EventManager.AddListener("Rule Event", second);
+		EventManager.DispatchEvent("Rule Event");
+		Assert.Equal(new[] { "first", "null" }, calls);
+		calls.Clear();
+		EventManager.RemoveListener("Rule Event", first);
+		EventManager.DispatchEvent("Rule Event", new GameEventInfo("x"));
+		Assert.Equal(new[] { "added" }, calls);
+	}
+}
