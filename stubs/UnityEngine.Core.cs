@@ -264,7 +264,6 @@ namespace UnityEngine
 		internal float resumeAt;
 		internal int resumeFrame;
 		internal bool atEndOfFrame;
-		internal bool finished;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -510,7 +509,6 @@ namespace UnityEngine
 
 		static void Finish(Coroutine a_co)
 		{
-			a_co.finished = true;
 			coroutines.Remove(a_co);
 		}
 
