@@ -71,8 +71,7 @@ public class JobTests
 				Assert.Contains("event Loot Collision With Player: " + loot + "(Clone)", run);
 			int bomb = Array.FindIndex(events, l => l.Contains("Bomb Collision"));
 			Assert.True(bomb > 0 && events.Take(bomb).Count(l => l.StartsWith("event Obstacle Cleared")) >= 6, run);
-			game.Until("Continue Button");
-			game.Do("click End Game Button");
+			game.EndRun();
 			Assert.True((int)Session.SaveData(game.SaveFolder)["TotalXP"] > 500 + 12);
 		}
 	}
@@ -87,7 +86,7 @@ public class JobTests
 			string run = game.Until("Score: 05", 15f);
 			Assert.Contains("event Score Changed: 5", run);
 			run += game.Until("Screen: Kill Screen");
-			int score = run.Split('\n').Where(l => l.StartsWith("event Score Changed: ")).Select(l => int.Parse(l.Substring(21))).Max();
+			int score = Session.Scores(run).Max();
 			Assert.Equal(score, (int)Session.SaveData(game.SaveFolder)["bestScore"]);
 		}
 	}
@@ -99,14 +98,13 @@ public class JobTests
 		{
 			string run = game.PlayUntilKilled();
 			Assert.Contains("Analytics: Game / Ended", run);
-			string score = run.Split('\n').Last(l => l.StartsWith("event Score Changed: ")).Substring(21);
-			game.Until("Continue Button");
-			string ended = game.Do("click End Game Button");
+			int score = Session.Scores(run).Last();
+			string ended = game.EndRun();
 			Assert.Empty(ActiveClones(ended));
-			Assert.Equal(int.Parse(score), (int)Session.SaveData(game.SaveFolder)["lastScore"]);
+			Assert.Equal(score, (int)Session.SaveData(game.SaveFolder)["lastScore"]);
 			game.Until("Screen: Title Screen", 10f);
 			game.Do("wait 0.1");
-			Assert.Contains("Last Score: " + int.Parse(score).ToString("0,0"), game.Do("show"));
+			Assert.Contains("Last Score: " + score.ToString("0,0"), game.Do("show"));
 		}
 	}
 
@@ -181,9 +179,8 @@ public class JobTests
 			for (int run = 1; run <= 2; run++)
 			{
 				string played = game.PlayUntilKilled();
-				int score = played.Split('\n').Where(l => l.StartsWith("event Score Changed: ")).Select(l => int.Parse(l.Substring(21))).Last();
-				game.Until("Continue Button");
-				game.Do("click End Game Button");
+				int score = Session.Scores(played).Last();
+				game.EndRun();
 				string reward = game.Do("show");
 				Assert.Contains("Screen: Reward Screen", reward);
 				Assert.Contains("Reward Coins: " + score / 100, reward);
@@ -286,9 +283,8 @@ public class JobTests
 			}
 			Assert.Contains("event Current Wager Complete", run);
 			Assert.Contains("ParticleSystem Confetti: emit 1", run);
-			int score = run.Split('\n').Where(l => l.StartsWith("event Score Changed: ")).Select(l => int.Parse(l.Substring(21))).Last();
-			game.Until("Continue Button");
-			game.Do("click End Game Button");
+			int score = Session.Scores(run).Last();
+			game.EndRun();
 			Assert.True((int)Session.SaveData(game.SaveFolder)["currency"] > 500 + score);
 		}
 	}
@@ -303,8 +299,7 @@ public class JobTests
 			Assert.True(start.IndexOf("silent sign-in failed") < start.IndexOf("PlayGameServices: signed in"));
 			Assert.Contains("PlayGameServices: show leaderboard", game.Do("click Leaderboard Button"));
 			game.PlayUntilKilled();
-			game.Until("Continue Button");
-			Assert.Contains("PlayGameServices: submit score", game.Do("click End Game Button"));
+			Assert.Contains("PlayGameServices: submit score", game.EndRun());
 		}
 	}
 
@@ -393,8 +388,7 @@ public class JobTests
 		{
 			folder = game.SaveFolder;
 			game.PlayUntilKilled();
-			game.Until("Continue Button");
-			game.Do("click End Game Button");
+			game.EndRun();
 			coins = (int)Session.SaveData(folder)["coins"];
 		}
 		Hashtable saved = Session.SaveData(folder);

@@ -103,6 +103,19 @@ sealed class Session : IDisposable
 		return Do("press Touch Area") + Until("Screen: Kill Screen");
 	}
 
+	/// <summary>Waits for the continue panel and ends the run there; returns what the end printed.</summary>
+	public string EndRun()
+	{
+		Until("Continue Button");
+		return Do("click End Game Button");
+	}
+
+	/// <summary>The scores that the spied "Score Changed" events carried, in order.</summary>
+	public static int[] Scores(string a_output)
+	{
+		return a_output.Split('\n').Where(l => l.StartsWith("event Score Changed: ")).Select(l => int.Parse(l.Substring(21))).ToArray();
+	}
+
 	public static Hashtable SaveData(string a_folder)
 	{
 		using (FileStream stream = File.OpenRead(Path.Combine(a_folder, "heist-runner", "data.std")))
