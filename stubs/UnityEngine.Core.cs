@@ -154,6 +154,11 @@ namespace UnityEngine
 			return components.FirstOrDefault(c => a_type.IsInstanceOfType(c) && !c.destroyed);
 		}
 
+		public T[] GetComponents<T>() where T : class
+		{
+			return components.Where(c => !c.destroyed).OfType<T>().ToArray();
+		}
+
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));

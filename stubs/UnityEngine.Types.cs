@@ -461,11 +461,9 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public Color startColor;
-		public int particleCount;
 
 		public void Emit(int count)
 		{
-			particleCount += count;
 			Console.WriteLine("ParticleSystem " + name + ": emit " + count);
 		}
 	}
