@@ -62,9 +62,10 @@ public class CharacterMovement : MonoBehaviour
 
 		EventManager.AddListener("In Game Touch Down", HandleTouchDown);
 		EventManager.AddListener("In Game Touch Up", HandleTouchUp);
-		EventManager.AddListener("Game Started", HandleGameStarted);
+		EventManager.AddListener("Game Started", HandleBackToStart);
 		EventManager.AddListener("Player Killed", HandleStopped);
-		EventManager.AddListener("Game Aborted", HandleStopped);
+		EventManager.AddListener("Game Ended", HandleBackToStart);
+		EventManager.AddListener("Game Aborted", HandleBackToStart);
 	}
 
 	void Update()
@@ -109,7 +110,11 @@ public class CharacterMovement : MonoBehaviour
 		EventManager.DispatchEvent(EVENT.GAME_DEACTIVATED);
 	}
 
-	void HandleGameStarted()
+	/// <summary>
+	/// A run starts, ends or is quit with the player back at the start; a continue goes on from
+	/// where he fell.
+	/// </summary>
+	void HandleBackToStart()
 	{
 		transform.position = startPosition;
 		distanceTravelled = 0f;

@@ -123,7 +123,7 @@ public class ObstaclePool : MonoBehaviour
 	/// substring.
 	/// </summary>
 	void HandleScreenPresented(GameEventInfo info){
-		if(info.message.Contains("EquipScreen") || info.message.Contains("TitleScreen"))
+		if(info.message.Contains("EquipScreen") || info.message.Contains("Title Screen"))
 			ClearAllObstacles();
 	}
 	

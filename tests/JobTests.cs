@@ -176,10 +176,22 @@ public class JobTests
 		using (Session game = new Session(a_events: "Score Changed"))
 		{
 			int coins = 0;
+			int firstScore = 0;
+			int firstLootShows = 0;
 			for (int run = 1; run <= 2; run++)
 			{
 				string played = game.PlayUntilKilled();
 				int score = Session.Scores(played).Last();
+				// Shows are half a second apart: a later run meets its first loot as soon as the first run did.
+				string[] lines = played.Split('\n');
+				int lootShows = lines.Take(Array.FindIndex(lines, l => l.StartsWith("event Score Changed: ") && l != "event Score Changed: 0")).Count(l => l.StartsWith("Screen: "));
+				if (run == 1)
+				{
+					firstScore = score;
+					firstLootShows = lootShows;
+				}
+				Assert.Equal(firstScore, score);
+				Assert.InRange(lootShows, firstLootShows - 4, firstLootShows + 4);
 				game.EndRun();
 				string reward = game.Do("show");
 				Assert.Contains("Screen: Reward Screen", reward);
