@@ -118,6 +118,7 @@ public class JobTests
 			Assert.Contains("Loot Line: The loot is dropped", game.Until("Loot Line", 4f));
 			string panel = game.Until("Continue Button", 4f);
 			Assert.Contains("Continue for   <color=black>10</color>", panel);
+			Assert.Contains("Current Score: Your score is 225", panel);
 			string rest = game.Until("Screen: Reward Screen", 11f);
 			Assert.Contains("Continue for   <color=black>10</color> 1", game.All.ToString());
 			Assert.Equal(1, Session.Count(rest, "PlayGameServices: submit score"));
