@@ -441,7 +441,8 @@ namespace UnityEngine
 				DestroyNow(o);
 		}
 
-		static void RunStarts()
+		/// <summary>Starts the enabled scripts that have not started; the host also runs it before input.</summary>
+		public static void RunStarts()
 		{
 			foreach (Component c in components.ToList())
 			{

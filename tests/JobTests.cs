@@ -245,18 +245,20 @@ public class JobTests
 			game.Do("press Touch Area");
 			game.Do("wait 6");
 			game.Do("click Pause Button");
-			Assert.Contains("Dialog: Pause Dialog", game.Do("show"));
-			Assert.DoesNotContain("event Player Distance Changed", game.Do("wait 3"));
-			game.Do("click Resume Button");
-			Assert.DoesNotContain("Dialog: Pause Dialog", game.Do("show"));
-			Assert.Contains("event Player Distance Changed", game.Do("wait 1"));
-			game.Do("click Pause Button");
 			string quit = game.Do("click Quit Button");
 			Assert.Contains("scene SewerLaserMount(Clone) inactive", quit);
 			Assert.Empty(ActiveClones(quit).Where(l => l.Contains("Mount")));
 			Assert.Contains("Screen: Title Screen", game.Do("show"));
 			game.Do("wait 0.1");
 			Assert.DoesNotContain("scene Gem", game.Do("click Play Button"));
+			game.Do("press Touch Area");
+			game.Do("wait 2");
+			game.Do("click Pause Button");
+			Assert.Contains("Dialog: Pause Dialog", game.Do("show"));
+			Assert.DoesNotContain("event Player Distance Changed", game.Do("wait 3"));
+			game.Do("click Resume Button");
+			Assert.DoesNotContain("Dialog: Pause Dialog", game.Do("show"));
+			Assert.Contains("event Player Distance Changed", game.Do("wait 1"));
 		}
 	}
 
