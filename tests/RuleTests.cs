@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -223,6 +224,42 @@ public class RuleTests
 		Assert.Equal(2, OnlineLootData.GetValueForPack("SSBJ01IAP0908"));
 		Assert.Equal(3, OnlineLootData.GetValueForPack("SSBJ01IAP09"));
 		Assert.Equal(0, OnlineLootData.GetValueForPack("SSBJ01IAP10"));
+	}
+
+	[Fact]
+	public void AHazardInTheRunnersPathKillsHimWhileTheGameIsActiveOnly()
+	{
+		GameObject runner = new GameObject("Character");
+		runner.tag = "Player";
+		runner.AddComponent<CharacterMovement>();
+		runner.AddComponent<CharacterHealth>().characterRenderer = new[] { runner.AddComponent<Renderer>() };
+		runner.AddComponent<Animation>();
+		runner.AddComponent<Collider>();
+		GameObject hazard = new GameObject("Hazard");
+		hazard.transform.position = new Vector3(3f, 0f, 0f);
+		hazard.AddComponent<ObstacleCollision>();
+		hazard.AddComponent<Collider>();
+		GameButton touch = new GameObject("Touch Area").AddComponent<GameButton>();
+
+		List<string> calls = new List<string>();
+		CoreEvent hit = () => calls.Add("hit");
+		CoreEvent killed = () => calls.Add("killed");
+		EventManager.AddListener("Obstacle Collision With Player", hit);
+		EventManager.AddListener("Player Killed", killed);
+		EventManager.DispatchEvent("Game Started");
+		((IPointerDownHandler)touch).OnPointerDown(new PointerEventData());
+		Engine.Run(1f);
+		calls.Sort();
+		Assert.Equal(new[] { "hit", "killed" }, calls);
+
+		calls.Clear();
+		EventManager.DispatchEvent("Game Started");
+		((IPointerUpHandler)touch).OnPointerUp(new PointerEventData());
+		runner.transform.position = hazard.transform.position;
+		Engine.Run(0.5f);
+		EventManager.RemoveListener("Obstacle Collision With Player", hit);
+		EventManager.RemoveListener("Player Killed", killed);
+		Assert.Empty(calls);
 	}
 
 	[Fact]
