@@ -145,7 +145,6 @@ public class JobTests
 		using (Session game = new Session(a_paid: true, a_events: "Player Hit Points Changed"))
 		{
 			game.Do("click Get Coins Button");
-			game.Do("wait 0.1");
 			game.Do("click Coins Pack 1");
 			game.PlayUntilKilled();
 			game.Until("Continue Button");
@@ -227,7 +226,6 @@ public class JobTests
 		using (Session game = new Session(a_paid: true))
 		{
 			game.Do("click Get Coins Button");
-			game.Do("wait 0.1");
 			game.Do("click Coins Pack 2");
 			game.Do("wait 0.1");
 			string after = game.Do("show");
