@@ -213,7 +213,6 @@ public class JobTests
 		using (Session game = new Session())
 		{
 			game.Do("click Get Coins Button");
-			game.Do("wait 0.1");
 			string dialog = game.Do("show");
 			Assert.Contains("Coins Pack 6 Description: *DEBUG* 100 Coins", dialog);
 			Assert.Contains("Coins Pack 1 Description: 100", dialog);
