@@ -46,7 +46,7 @@ public class CoinText : MonoBehaviour
 			}
 		}
 		else
-			m_text.text = (Inventory.Coins.HasValue) ? Inventory.Coins.Value.ToString("0,0") : "0";
+			m_text.text = (Inventory.Coins.HasValue) ? Inventory.Coins.Value.ToString("#,0") : "0";
 	}
 	
 	private void ClearDeltaText()

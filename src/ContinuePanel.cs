@@ -27,6 +27,12 @@ public class ContinuePanel : MonoBehaviour
 		EventManager.AddListener("Present Screen", HandleScreenPresented);
 	}
 	
+	private void OnDestroy()
+	{
+		EventManager.RemoveListener("Modal Dismissed", HandleModalDismissed);
+		EventManager.RemoveListener("Present Screen", HandleScreenPresented);
+	}
+	
 	private void HandleEndGame()
 	{
 		EventManager.DispatchEvent(EVENT.GAME_ENDED);

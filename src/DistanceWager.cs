@@ -96,8 +96,7 @@ public class DistanceWager : IWager {
 	}
 
 	/// <summary>
-	/// Listeners are only removed in the finalizer, and the event manager's own reference may keep
-	/// this object alive until then.
+	/// The wager manager removes the listeners when it replaces this wager.
 	/// </summary>
 	~DistanceWager()
 	{
@@ -109,7 +108,7 @@ public class DistanceWager : IWager {
 		EventManager.AddListener("Player Distance Changed", HandleDistanceChanged);
 	}
 
-	private void DeRegisterListeners()
+	public void DeRegisterListeners()
 	{
 		EventManager.RemoveListener("Player Distance Changed", HandleDistanceChanged);
 	}

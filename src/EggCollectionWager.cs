@@ -125,7 +125,7 @@ public class EggCollectionWager : IWager {
 		EventManager.AddListener("Loot Collision With Player", HandleLootCollision);
 	}
 
-	private void DeRegisterListeners()
+	public void DeRegisterListeners()
 	{
 		EventManager.RemoveListener("Loot Collision With Player", HandleLootCollision);
 	}

@@ -42,7 +42,7 @@ public class GameScore : MonoBehaviour
 			m_currentScore++;
 		
 		// A score of 0 shows as an empty label. 1234 shows with a group separator.
-		m_scoreText.text = (m_currentScore != 0) ? m_currentScore.ToString("0,0") : string.Empty;
+		m_scoreText.text = (m_currentScore != 0) ? m_currentScore.ToString("#,0") : string.Empty;
 	}
 
 	

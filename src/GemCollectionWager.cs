@@ -103,7 +103,7 @@ public class GemCollectionWager : IWager {
 		EventManager.AddListener("Loot Collision With Player", HandleLootCollision);
 	}
 
-	private void DeRegisterListeners()
+	public void DeRegisterListeners()
 	{
 		EventManager.RemoveListener("Loot Collision With Player", HandleLootCollision);
 	}

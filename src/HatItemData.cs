@@ -5,6 +5,7 @@ public class HatItemData{
 	private string _description;
 	private string _title;
 	private int _cost;
+	private int _defaultCost;
 	private string _id;
 	private string _iosProductIdentifier;
 	private int _localID;
@@ -70,6 +71,7 @@ public class HatItemData{
 		_title = title;
 		_description = description;
 		_id = id;
+		_defaultCost = defaultCost;
 		// The online price wins over the default when one is known.
 		_cost = OnlineHatData.Instance.GetPrice(_id, defaultCost);
 		_localID = localID;
@@ -79,9 +81,9 @@ public class HatItemData{
 
 
 	void HandleHatDataDownloaded (){
-		// Passing the current cost as fallback keeps an earlier discount if the download has no
-		// price for this id, but a downloaded price replaces a halved one.
-		_cost = OnlineHatData.Instance.GetPrice(_id, _cost);
+		// The cost starts again from the downloaded or default price, so the discount applies to it.
+		_cost = OnlineHatData.Instance.GetPrice(_id, _defaultCost);
+		_halfPriceAdjustment = false;
 		UpdateCostForDiscount ();
 
 		EventManager.DispatchEvent (EVENT.HAT_DATA_UPDATED);
@@ -95,7 +97,7 @@ public class HatItemData{
 
 	/// <summary>
 	/// Free or already-bought hats cost zero; otherwise the half-price flag halves the cost at most
-	/// once per instance.
+	/// once for each price set.
 	/// </summary>
 	public void UpdateCostForDiscount(){
 	

@@ -18,4 +18,6 @@ public interface IWager
     string RecommendedHat { get; }
 
     bool Evaluate();
+
+    void DeRegisterListeners();
 }

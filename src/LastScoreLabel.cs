@@ -17,8 +17,8 @@ public class LastScoreLabel : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// The "0,0" format shows at least two digits, so a score of 0 reads "00".
-		scoreText.text = ScoreManager.Instance.LastScore.ToString("0,0");
+		// The "#,0" format groups the thousands, so 1234 reads "1,234" and 0 reads "0".
+		scoreText.text = ScoreManager.Instance.LastScore.ToString("#,0");
 
 	}
 }

@@ -80,9 +80,7 @@ public class LootCollectionWager : IWager
     #endregion Implementation
 
     /// <summary>
-    /// Listeners are removed only when the garbage collector finalizes this object, so a replaced
-    /// wager may keep receiving collision events until then; the isActive check keeps it from
-    /// counting them.
+    /// The wager manager removes the listeners when it replaces this wager.
     /// </summary>
     ~LootCollectionWager()
     {
@@ -102,7 +100,7 @@ public class LootCollectionWager : IWager
         EventManager.AddListener("Loot Collision With Player", HandleLootCollision);
     }
 
-    private void DeRegisterListeners()
+    public void DeRegisterListeners()
     {
         EventManager.RemoveListener("Loot Collision With Player", HandleLootCollision);
     }

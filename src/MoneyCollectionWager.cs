@@ -100,7 +100,7 @@ public class MoneyCollectionWager : IWager
         EventManager.AddListener("Loot Collision With Player", HandleLootCollision);
     }
 
-    private void DeRegisterListeners()
+    public void DeRegisterListeners()
     {
         EventManager.RemoveListener("Loot Collision With Player", HandleLootCollision);
     }

@@ -101,7 +101,7 @@ public class PiggyCollectionWager : IWager
         EventManager.AddListener("Loot Collision With Player", HandleLootCollision);
     }
 
-    private void DeRegisterListeners()
+    public void DeRegisterListeners()
     {
         EventManager.RemoveListener("Loot Collision With Player", HandleLootCollision);
     }

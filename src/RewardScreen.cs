@@ -40,6 +40,11 @@ public class RewardScreen : MonoBehaviour
 		HandleScreenDismissed();
 	}
 	
+	private void OnDestroy()
+	{
+		EventManager.RemoveListener("Present Screen", HandleScreenDismissed);
+	}
+	
 	private void HandleScreenDismissed(){
 		if(!gameObject.activeInHierarchy)
 			CancelInvoke("NextScreen");

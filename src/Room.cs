@@ -13,12 +13,11 @@ public class Room : MonoBehaviour {
 
 	private bool showLadder;
 	/// <summary>
-	/// Setting this always takes the same path whatever value is given; the change waits until the
-	/// end of the frame.
+	/// A ladder set here is kept over the random pick; the change waits until the end of the frame.
 	/// </summary>
 	public bool ShowLadder {set
 		{
-			showLadder = true;
+			showLadder = value;
 			StartCoroutine("Assemble");
 		}
 	}
@@ -44,7 +43,7 @@ public class Room : MonoBehaviour {
 		// 100 values (76 to 99).
 		if(!initalRoom)
 		{
-			showLadder = UnityEngine.Random.Range(0, 100) > 75;
+			showLadder = showLadder || UnityEngine.Random.Range(0, 100) > 75;
 			SetLadder();
 		}
 	}
@@ -75,8 +74,8 @@ public class Room : MonoBehaviour {
 	
 	private void SetLadder()
 	{
-		ladder.SetActiveRecursively(false);
-		regular.SetActiveRecursively(true);
+		ladder.SetActiveRecursively(showLadder);
+		regular.SetActiveRecursively(!showLadder);
 	}
 	
 	private void HandleGameEnded()

@@ -32,18 +32,20 @@ public class SoundManager : MonoBehaviour {
 		
 		if(Settings.Instance.SoundEnabled)
 		{
-			StartCoroutine(FadeBackgroundIn());
+			StartCoroutine("FadeBackgroundIn");
 		}
 	}
 
 	private void HandleSoundEnabled()
 	{
-		StartCoroutine(FadeBackgroundIn());
+		StopCoroutine("FadeBackgroundOut");
+		StartCoroutine("FadeBackgroundIn");
 	}
 
 	private void handleSoundDisabled()
 	{
-		StartCoroutine(FadeBackgroundOut());
+		StopCoroutine("FadeBackgroundIn");
+		StartCoroutine("FadeBackgroundOut");
 	}
 
 	/// <summary>
@@ -108,6 +110,7 @@ public class SoundManager : MonoBehaviour {
 	{
 		if(Settings.Instance.SoundEnabled)
 		{
+			StopCoroutine("FadeOutStoppedSound");
 			// stoppedSounds must not be empty, or indexing throws.
 			stoppedEffects.clip = stoppedSounds[Random.Range(0, stoppedSounds.Length)];
 			stoppedEffects.Play();

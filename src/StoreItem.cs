@@ -43,8 +43,8 @@ public class StoreItem: MonoBehaviour
 	
 	private void EnableHighlight()
 	{
-		cost.renderer.enabled = true;
-		description.renderer.enabled = true;
+		cost.enabled = true;
+		description.enabled = true;
 		StartCoroutine ("FadeInDetails");
 		_selected = true;
 	}
@@ -52,8 +52,8 @@ public class StoreItem: MonoBehaviour
 	private void DisableHighlight()
 	{
 		StopCoroutine ("FadeInDetails");
-		cost.renderer.enabled = false;
-		description.renderer.enabled = false;
+		cost.enabled = false;
+		description.enabled = false;
 		_selected = false;
 	}
 	

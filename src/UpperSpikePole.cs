@@ -15,7 +15,7 @@ public class UpperSpikePole : MonoBehaviour {
 	public	Animation			childAnimation 	= null;
 	
 	void Start(){
-		// These values are overwritten by SetRandomStats on the next line but one.
+		// The speed is overwritten by SetRandomStats on the next line but one.
 		childAnimation["active"].normalizedTime = railFrame;
 		childAnimation["active"].speed = railSpeed;
 		
@@ -49,6 +49,7 @@ public class UpperSpikePole : MonoBehaviour {
 		
 		float reducer = (CharacterMovement.characterInstance.movementSpeed - 4) * 0.5f;
 		railSpeed = UnityEngine.Random.Range(0.5f, 1f + reducer);
+		childAnimation["active"].speed = railSpeed;
 		initialRailDelay = UnityEngine.Random.Range(0f, 0.5f);
 		railBurstDelay = UnityEngine.Random.Range(0.6f, 2f) - (reducer * (0.1f));
 		

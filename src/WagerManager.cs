@@ -116,9 +116,11 @@ public class WagerManager : MonoBehaviour
         {
             IWager newWager = currentWager;
             // Rerolls until the type differs from the previous wager, so the same challenge never
-            // appears twice in a row; with only one listed type this loop would not end.
+            // appears twice in a row; with only one listed type this loop would not end. Each wager
+            // left behind stops listening.
             while (newWager.GetType().Equals(currentWager.GetType()))
             {
+                currentWager.DeRegisterListeners();
                 currentWager = GetNewWager();
             }
         }

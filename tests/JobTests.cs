@@ -19,8 +19,8 @@ public class JobTests
 		{
 			folder = game.SaveFolder;
 			string shown = game.Until("Screen: Title Screen");
-			Assert.Contains("Coins: 00", shown);
-			Assert.Contains("Last Score: 00", shown);
+			Assert.Contains("Coins: 0", shown.Split('\n'));
+			Assert.Contains("Last Score: 0", shown.Split('\n'));
 			Assert.Contains("Dialog: Upgrade Dialog", shown);
 			Assert.Contains("Advertising: interstitial loaded", game.All.ToString());
 		}
@@ -83,7 +83,7 @@ public class JobTests
 		{
 			game.Do("click Play Button");
 			game.Do("press Touch Area");
-			string run = game.Until("Score: 05", 15f);
+			string run = game.Until("Score: 5", 15f);
 			Assert.Contains("event Score Changed: 5", run);
 			run += game.Until("Screen: Kill Screen");
 			int score = Session.Scores(run).Max();
@@ -104,7 +104,7 @@ public class JobTests
 			Assert.Equal(score, (int)Session.SaveData(game.SaveFolder)["lastScore"]);
 			game.Until("Screen: Title Screen", 10f);
 			game.Do("wait 0.1");
-			Assert.Contains("Last Score: " + score.ToString("0,0"), game.Do("show"));
+			Assert.Contains("Last Score: " + score.ToString("#,0"), game.Do("show"));
 		}
 	}
 
@@ -220,7 +220,7 @@ public class JobTests
 			Assert.Contains("IAP: purchase coins_250 unpaid", game.Do("click Coins Pack 2"));
 			string after = game.Do("show");
 			Assert.Contains("Dialog: Coins Dialog", after);
-			Assert.Contains("Coins: 00", after);
+			Assert.Contains("Coins: 0", after.Split('\n'));
 		}
 		using (Session game = new Session(a_paid: true))
 		{
@@ -266,7 +266,7 @@ public class JobTests
 		using (Session game = new Session())
 		{
 			folder = game.SaveFolder;
-			game.Do("wait 1");
+			// Muted while the music still fades in.
 			game.Do("click Sound Button");
 			Assert.Contains("AudioSource Background Audio: stop", game.Do("wait 1.5"));
 			game.Do("click Play Button");
@@ -337,7 +337,7 @@ public class JobTests
 			{
 				game.Do("click Play Button");
 				game.Do("press Touch Area");
-				Assert.Contains("event Score Changed: 7", game.Until("Score: 07", 15f));
+				Assert.Contains("event Score Changed: 7", game.Until("Score: 7", 15f));
 				Hashtable saved = Session.SaveData(game.SaveFolder);
 				Assert.Equal(7, (int)saved["gem_value"]);
 				Assert.True(saved.ContainsKey("poker_price"), game.All.ToString());
@@ -349,7 +349,7 @@ public class JobTests
 			Assert.Contains("Online Game Data Download Error", game.All.ToString());
 			game.Do("click Play Button");
 			game.Do("press Touch Area");
-			Assert.Contains("event Score Changed: 5", game.Until("Score: 05", 15f));
+			Assert.Contains("event Score Changed: 5", game.Until("Score: 5", 15f));
 		}
 	}
 
@@ -407,9 +407,9 @@ public class JobTests
 		using (Session game = new Session(folder))
 		{
 			string shown = game.Until("Screen: Title Screen");
-			Assert.Contains("Coins: " + coins.ToString("0,0"), shown);
+			Assert.Contains("Coins: " + coins.ToString("#,0"), shown);
 			game.Do("wait 0.1");
-			Assert.Contains("Last Score: " + ((int)saved["lastScore"]).ToString("0,0"), game.Do("show"));
+			Assert.Contains("Last Score: " + ((int)saved["lastScore"]).ToString("#,0"), game.Do("show"));
 			Assert.Equal(saved["bestScore"], Session.SaveData(folder)["bestScore"]);
 		}
 	}

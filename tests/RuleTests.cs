@@ -201,8 +201,13 @@ public class RuleTests
 		HatItemData half = fedora();
 		half.UpdateCostForDiscount();
 		Assert.Equal(2500, half.Cost);
+		var prices = (Dictionary<string, int>)typeof(OnlineHatData).GetField("_hatPrices", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(OnlineHatData.Instance);
+		prices["fedora_price"] = 4000;
+		EventManager.DispatchEvent("Hat Data Downloaded");
+		prices.Remove("fedora_price");
+		Assert.Equal(2000, half.Cost);
 		Data.AddSaveData("BonusRound", true);
-		Assert.Equal(1250, half.Cost);
+		Assert.Equal(1000, half.Cost);
 
 		foreach (string free in new[] { "freeHats", "SSBJ01IAP13_purchased" })
 		{
@@ -212,6 +217,19 @@ public class RuleTests
 		}
 		foreach (string flag in flags)
 			Data.AddSaveData(flag, false);
+	}
+
+	[Fact]
+	public void ANewWagerReleasesTheWagersItReplaces()
+	{
+		WagerManager wagers = WagerManager.Instance ?? new GameObject("WagerManager").AddComponent<WagerManager>();
+		var listeners = (Dictionary<string, List<Delegate>>)typeof(EventManager).GetField("listeners", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+		Func<int> count = () => listeners["Loot Collision With Player"].Count + (listeners.TryGetValue("Player Distance Changed", out var distance) ? distance.Count : 0);
+		wagers.SetNewWager();
+		int before = count();
+		for (int i = 0; i < 10; i++)
+			wagers.SetNewWager();
+		Assert.Equal(before, count());
 	}
 
 	[Fact]
@@ -260,6 +278,64 @@ public class RuleTests
 		EventManager.RemoveListener("Obstacle Collision With Player", hit);
 		EventManager.RemoveListener("Player Killed", killed);
 		Assert.Empty(calls);
+	}
+
+	[Fact]
+	public void MusicFadesToTheLastToggleOfTheSoundSetting()
+	{
+		SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+		sound.backGroundAudio = sound.gameObject.AddComponent<AudioSource>();
+		sound.soundEffects = sound.stoppedEffects = new GameObject("Effects").AddComponent<AudioSource>();
+		sound.stoppedSounds = new AudioClip[1];
+		Settings.Instance.SoundEnabled = true;
+		Engine.Run(1.5f);
+		Settings.Instance.SoundEnabled = false;
+		Engine.Run(0.5f);
+		Settings.Instance.SoundEnabled = true;
+		Engine.Run(1.5f);
+		Assert.Equal(1f, sound.backGroundAudio.volume);
+		Settings.Instance.SoundEnabled = false;
+	}
+
+	[Fact]
+	public void RoomsShowTheChosenLadderAndSpikePolesPlayAtTheirRandomSpeed()
+	{
+		GameObject room = new GameObject("Room");
+		GameObject ladder = new GameObject("LADDER");
+		GameObject normal = new GameObject("NORMAL");
+		ladder.transform.parent = normal.transform.parent = room.transform;
+		room.AddComponent<Room>().ShowLadder = true;
+
+		if (CharacterMovement.characterInstance == null)
+			new GameObject("Runner").AddComponent<CharacterMovement>();
+		UpperSpikePole pole = new GameObject("Spike Pole").AddComponent<UpperSpikePole>();
+		pole.childAnimation = pole.gameObject.AddComponent<Animation>();
+		Engine.Run(0.1f);
+		Assert.True(ladder.activeSelf);
+		Assert.False(normal.activeSelf);
+		Assert.Equal(pole.railSpeed, pole.childAnimation["active"].speed);
+		UnityEngine.Object.Destroy(room);
+		UnityEngine.Object.Destroy(pole.gameObject);
+	}
+
+	[Fact]
+	public void ADestroyedContinuePanelNoLongerShowsTheScore()
+	{
+		GameObject panel = new GameObject("Continue Panel");
+		panel.SetActive(false);
+		ContinuePanel continuePanel = panel.AddComponent<ContinuePanel>();
+		Text score = panel.AddComponent<Text>();
+		foreach (var field in new (string name, object value)[] { ("m_currentScoreText", score), ("m_endGameButton", panel.AddComponent<Button>()) })
+			typeof(ContinuePanel).GetField(field.name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(continuePanel, field.value);
+		panel.SetActive(true);
+		EventManager.DispatchEvent("Modal Dismissed");
+		Assert.Equal("Your score is " + s_score.CurrentScore, score.text);
+		UnityEngine.Object.Destroy(panel);
+		Engine.Run(0.1f);
+		score.text = string.Empty;
+		EventManager.DispatchEvent("Modal Dismissed");
+		EventManager.DispatchEvent("Present Screen", new GameEventInfo("Kill Screen"));
+		Assert.Empty(score.text);
 	}
 
 	[Fact]
