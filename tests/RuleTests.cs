@@ -41,6 +41,12 @@ public class RuleTests
 		return count;
 	}
 
+	/// <summary>A private field, as the inspector and the tests' checks reach it.</summary>
+	static System.Reflection.FieldInfo Field(Type a_type, string a_name)
+	{
+		return a_type.GetField(a_name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+	}
+
 	static void Collect(string a_loot, int a_times)
 	{
 		for (int i = 0; i < a_times; i++)
@@ -127,7 +133,7 @@ public class RuleTests
 
 	static void WearHat(string a_id)
 	{
-		typeof(HatManager).GetField("currentHat", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+		Field(typeof(HatManager), "currentHat")
 			.SetValue(s_hats, new HatItemData(a_id, a_id, 0, string.Empty, "NONE", 0));
 		EventManager.DispatchEvent("HatChanged_HatManager");
 	}
@@ -166,7 +172,7 @@ public class RuleTests
 		GameObject label = new GameObject("Coins Change");
 		Text text = label.AddComponent<Text>();
 		CoinText coinText = label.AddComponent<CoinText>();
-		typeof(CoinText).GetField("m_isDeltaText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(coinText, true);
+		Field(typeof(CoinText), "m_isDeltaText").SetValue(coinText, true);
 
 		List<string> deltas = new List<string>();
 		GameEvent listener = info => deltas.Add(info.message);
@@ -201,7 +207,7 @@ public class RuleTests
 		HatItemData half = fedora();
 		half.UpdateCostForDiscount();
 		Assert.Equal(2500, half.Cost);
-		var prices = (Dictionary<string, int>)typeof(OnlineHatData).GetField("_hatPrices", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(OnlineHatData.Instance);
+		var prices = (Dictionary<string, int>)Field(typeof(OnlineHatData), "_hatPrices").GetValue(OnlineHatData.Instance);
 		prices["fedora_price"] = 4000;
 		EventManager.DispatchEvent("Hat Data Downloaded");
 		prices.Remove("fedora_price");
@@ -223,7 +229,7 @@ public class RuleTests
 	public void ANewWagerReleasesTheWagersItReplaces()
 	{
 		WagerManager wagers = WagerManager.Instance ?? new GameObject("WagerManager").AddComponent<WagerManager>();
-		var listeners = (Dictionary<string, List<Delegate>>)typeof(EventManager).GetField("listeners", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+		var listeners = (Dictionary<string, List<Delegate>>)Field(typeof(EventManager), "listeners").GetValue(null);
 		Func<int> count = () => listeners["Loot Collision With Player"].Count + (listeners.TryGetValue("Player Distance Changed", out var distance) ? distance.Count : 0);
 		wagers.SetNewWager();
 		int before = count();
@@ -325,8 +331,8 @@ public class RuleTests
 		panel.SetActive(false);
 		ContinuePanel continuePanel = panel.AddComponent<ContinuePanel>();
 		Text score = panel.AddComponent<Text>();
-		foreach (var field in new (string name, object value)[] { ("m_currentScoreText", score), ("m_endGameButton", panel.AddComponent<Button>()) })
-			typeof(ContinuePanel).GetField(field.name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(continuePanel, field.value);
+		Field(typeof(ContinuePanel), "m_currentScoreText").SetValue(continuePanel, score);
+		Field(typeof(ContinuePanel), "m_endGameButton").SetValue(continuePanel, panel.AddComponent<Button>());
 		panel.SetActive(true);
 		EventManager.DispatchEvent("Modal Dismissed");
 		Assert.Equal("Your score is " + s_score.CurrentScore, score.text);
