@@ -66,7 +66,7 @@ public class ContinueButton : MonoBehaviour
 			Inventory.UpdateCoins(-m_continuePrice);
 			EventManager.DispatchEvent("Game Continued");
 			ScreenManager.SetScreen("Game Screen");
-			Analytics.LogEvent("Game", "Continued", (float)ScoreManager.Instance.CurrentScore); 
+			Analytics.LogEvent("Game", "Continued", ScoreManager.Instance.CurrentScore); 
 		}
 		else
 		{

@@ -121,9 +121,7 @@ public static class Data
 		
 		if(saveData.ContainsKey(dataKey))
 		{
-			object value = saveData[dataKey];
-			
-			return value;
+			return saveData[dataKey];
 		}
 		
 		return defaultValue;

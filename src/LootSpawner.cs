@@ -53,11 +53,9 @@ public class LootSpawner : MonoBehaviour
 	void Update () 
 	{
 		// Set to current player position
-		Vector3 pos = transform.position;
 		// Rewrites the position every frame, so the spawner always sits 15 units ahead of the
-		// player and 1 unit up; the first read value is discarded.
-		pos = character.position + new Vector3(15f,1,-0.25f);
-		transform.position = pos;
+		// player and 1 unit up.
+		transform.position = character.position + new Vector3(15f,1,-0.25f);
 	}
 
 	#region Spawn

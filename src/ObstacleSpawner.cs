@@ -88,7 +88,6 @@ public class ObstacleSpawner : MonoBehaviour
 	}
 	
 	private void SpawnLowerObstacle(){
-		float interval = 10f;
 		float delay = 5f;
 
 		if(!_inLadderZone)

@@ -41,9 +41,7 @@ public class ScoreManager : MonoBehaviour
 			GetXP();
 
 			// Integer division, so with 500 per level a total of 1250 XP is level 2.
-			int result = totalXP / LEVEL_SIZE;
-
-			return result;
+			return totalXP / LEVEL_SIZE;
 		}
 	}
 	public float PercentageToNextLevel
@@ -142,8 +140,7 @@ public class ScoreManager : MonoBehaviour
 	{
 		get
 		{	
-			int bestScore = (int)Data.GetSaveDataForKey("bestScore",0);
-			return bestScore;
+			return (int)Data.GetSaveDataForKey("bestScore",0);
 		}
 	}
 
