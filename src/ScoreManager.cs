@@ -61,8 +61,8 @@ public class ScoreManager : MonoBehaviour
 		{
 			GetXP();
 			float rem = totalXP % LEVEL_SIZE;
-			// The divisor matches LEVEL_SIZE; 1250 XP leaves 250, giving 0.5.
-			return rem/500f;
+			// 1250 XP leaves 250, giving 0.5.
+			return rem/LEVEL_SIZE;
 		}
 	}
 	public float UpdatedPercentageEarntThisLevel
@@ -73,7 +73,7 @@ public class ScoreManager : MonoBehaviour
 			// Includes this run's unsaved XP, e.g. 1250 saved plus 300 earned gives 50 left over,
 			// or 0.1.
 			float rem = (totalXP + currentXP) % LEVEL_SIZE;
-			return rem/500f;
+			return rem/LEVEL_SIZE;
 		}
 	}
 	public int CurrentScore
