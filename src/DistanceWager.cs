@@ -68,11 +68,11 @@ public class DistanceWager : IWager {
 				int remaining = (distance - currentDistance);
 				if(remaining > 1)
 				{
-					return (distance - currentDistance) + " m's to go";
+					return remaining + " m's to go";
 				}
 				else
 				{
-					return (distance - currentDistance) + " m to go";
+					return remaining + " m to go";
 				}
 			}
 		}

@@ -67,11 +67,11 @@ public class GemCollectionWager : IWager {
 				int remaining = collectionTarget - currentCollection;
 				if(remaining > 1)
 				{
-					return (collectionTarget - currentCollection) + " gems to go!";
+					return remaining + " gems to go!";
 				}
 				else
 				{
-					return (collectionTarget - currentCollection) + " gem to go!";
+					return remaining + " gem to go!";
 				}
 			}
 		}

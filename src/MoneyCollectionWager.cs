@@ -64,11 +64,11 @@ public class MoneyCollectionWager : IWager
             // Picks singular or plural wording; the last remaining bundle reads "1 bundle to go!".
             if (difference > 1)
             {
-                return collectionTarget - currentCollection + " bundles to go!";
+                return difference + " bundles to go!";
             }
             else
             {
-                return collectionTarget - currentCollection + " bundle to go!";
+                return difference + " bundle to go!";
             }
         }
     }

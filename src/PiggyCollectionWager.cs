@@ -74,11 +74,11 @@ public class PiggyCollectionWager : IWager
             // to go!".
             if(difference > 1)
             {
-                return collectionTarget - currentCollection + " piggys to go!";
+                return difference + " piggys to go!";
             }
             else
             {
-                return collectionTarget - currentCollection + " piggy to go!";
+                return difference + " piggy to go!";
             }
         }
     }
